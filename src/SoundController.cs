@@ -8,6 +8,7 @@ public class SoundController : MonoBehaviour {
 
 	private AudioSource crashSound;
 	private AudioSource tunnelSound;
+	private bool inTunnel;
 
 	void Awake () {
 		// The sources are created in code, so only the clips are set in the inspector.
@@ -16,6 +17,7 @@ public class SoundController : MonoBehaviour {
 		tunnelSound = gameObject.AddComponent (typeof(AudioSource)) as AudioSource;
 		tunnelSound.clip = tunnelClip;
 		tunnelSound.loop = true;
+		tunnelSound.volume = 0;
 	}
 
 	public IEnumerator Crash (float intensity) {
@@ -24,18 +26,17 @@ public class SoundController : MonoBehaviour {
 		yield break;
 	}
 
-	// Fades the tunnel sound in (entered) or out over fadeTime seconds, a step a frame.
+	// Fades the tunnel sound in (entered) or out over fadeTime seconds, a step a frame; a newer
+	// call takes over from a fade still running.
 	public IEnumerator ControlSound (bool entered, float fadeTime) {
-		float target = entered ? 1 : 0;
-		if (entered) {
-			tunnelSound.volume = 0;
+		inTunnel = entered;
+		if (entered)
 			tunnelSound.Play ();
-		}
-		while (tunnelSound.volume != target) {
+		while (inTunnel == entered && tunnelSound.volume != (entered ? 1 : 0)) {
 			tunnelSound.volume = Mathf.Clamp01 (tunnelSound.volume + (entered ? 1 : -1) * Time.deltaTime / fadeTime);
 			yield return null;
 		}
-		if (!entered)
+		if (!entered && !inTunnel)
 			tunnelSound.Stop ();
 	}
 }

@@ -34,8 +34,7 @@ namespace UnityEngine
 			scenes = buildScenes;
 			objects.Clear(); drawn.Clear(); log.Clear(); axes.Clear(); prefs.Clear(); doomed.Clear(); routines.Clear();
 			quit = false; click = null; key = KeyCode.None; typed = null; GUI.skin = null;
-			frame = 0;
-			Application.LoadLevel(0);
+			frame = pending = loadFrame = 0;
 			Frame();
 		}
 
