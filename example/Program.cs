@@ -29,7 +29,7 @@ public static class Program
 			case "wait": Host.Run(F(1)); break;
 			case "click": Host.Click(F(1), F(2)); break;
 			case "key": Host.Press(Enum.Parse<KeyCode>(a[1])); break;
-			case "type": Host.Type(line.Substring(line.IndexOf("type") + 5)); break;
+			case "type": Host.Type(string.Join(" ", a.Skip(1))); break;
 			case "axis": Host.axes[a[1]] = F(2); break;
 			case "ground":
 				var ground = a[2] == "none" ? null : GameObject.Find(a[2]).GetComponent<Collider>();
