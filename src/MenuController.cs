@@ -49,6 +49,10 @@ public class MenuController : MonoBehaviour {
 		// The menu object persists into "CompleteScene", so OnGUI keeps running there and still
 		// draws the loading texture.
 		DontDestroyOnLoad (this);
+		// A menu kept from an earlier visit gives way to this one.
+		foreach (MenuController other in FindObjectsOfType (typeof(MenuController)))
+			if (other != this)
+				Destroy (other.gameObject);
 
 		// Only these four languages replace the labels; any other system language keeps the
 		// English defaults.

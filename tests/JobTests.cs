@@ -88,6 +88,8 @@ public class JobTests
 		Assert.Equal(new Drawn("DrawTexture", new Rect(300, 300, 1320, 480), "loading"), Host.drawn.Single());
 		Do("wait 0.02");
 		Assert.Empty(Host.drawn);
+		Do("wait 5", "key Escape", "wait 0.1", "click 300 125", "wait 0.04");
+		Assert.Single(Host.drawn);
 	}
 
 	[Fact]

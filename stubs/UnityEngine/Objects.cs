@@ -15,6 +15,7 @@ namespace UnityEngine
 		public static void Destroy(Object obj) => Host.doomed.Add(obj);
 		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
 		public static Object FindObjectOfType(Type type) => Host.objects.SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+		public static Object[] FindObjectsOfType(Type type) => Host.objects.SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 	}
 
 	public class GameObject : Object
