@@ -140,11 +140,11 @@ public class Timer : MonoBehaviour {
 	
 	public virtual void  Update () {
 		
-		WheelHit lol = new WheelHit ();
+		WheelHit hit = new WheelHit ();
 		// Time only advances and the label only refreshes while this wheel touches ground, so
 		// airborne frames are not counted.
-		if (myWC.GetGroundHit(out lol)) {
-			if(lol.collider.gameObject.tag == "finish") {				
+		if (myWC.GetGroundHit(out hit)) {
+			if(hit.collider.gameObject.tag == "finish") {				
 					
 					
 
