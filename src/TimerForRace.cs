@@ -189,10 +189,10 @@ public class TimerForRace : MonoBehaviour
 		{
 			if (hit.collider.gameObject.tag == "finish")
 			{
-				GameObject gameObject = GameObject.Find("TunnelSoundTrigger");
+				GameObject tunnel = GameObject.Find("TunnelSoundTrigger");
 				// The finish tag ends the player's race only once SoundToggler reports the tunnel
 				// was entered.
-				isTunnelPassed = gameObject.GetComponent<SoundToggler>().isTunnelEntered;
+				isTunnelPassed = tunnel.GetComponent<SoundToggler>().isTunnelEntered;
 				if (isTunnelPassed)
 				{
 					isFinished = true;
