@@ -179,7 +179,6 @@ public class Timer : MonoBehaviour {
 	}
 
 	public virtual void  OnGUI () {
-		bool btn = true;
 		GUI.skin = customSkin;
 
 		if (isFinished) {
@@ -205,7 +204,7 @@ public class Timer : MonoBehaviour {
 					GUI.Label (new Rect (100, 160, 800, 50), newRecord);
 					GUI.Label (new Rect (100, 250, 800, 50), enterName);
 				}
-				if (showTextField == btn) {
+				if (showTextField == true) {
 
 					// Field limited to 25 characters; the name is saved on every GUI pass, and
 					// Return hides the field.
