@@ -26,8 +26,6 @@ public class CountDown : MonoBehaviour {
         StartCoroutine(StartRace());
     }
     public virtual  IEnumerator  StartRace (){
-	    MenuController menuScript = null;
-		menuScript = (MenuController) GetComponent(typeof(MenuController));
     	// The static menu flag overrides the inspector value of isRace.
     	isRace = MenuController.isRace;
 		
