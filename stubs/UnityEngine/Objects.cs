@@ -14,7 +14,7 @@ namespace UnityEngine
 		public static implicit operator bool(Object o) => o != null && !o.destroyed;
 		public static void Destroy(Object obj) => Host.doomed.Add(obj);
 		public static void DontDestroyOnLoad(Object target) => ((target as Component)?.gameObject ?? (GameObject)target).kept = true;
-		public static Object FindObjectOfType(Type type) => Host.objects.SelectMany(g => g.components).FirstOrDefault(type.IsInstanceOfType);
+		public static Object FindObjectOfType(Type type) => FindObjectsOfType(type).FirstOrDefault();
 		public static Object[] FindObjectsOfType(Type type) => Host.objects.SelectMany(g => g.components).Where(type.IsInstanceOfType).ToArray();
 	}
 
